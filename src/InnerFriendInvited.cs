@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class InnerFriendInvited
+{
+	public string name;
+	public string dayRequest;
+}
