@@ -256,10 +256,14 @@ public class ObjectManager : MonoBehaviour
     bool CheckBox(int row, int col, int exit, int n)
     {
         bool _check = false;
+        // A road that leads off the board is broken.
+        if ((exit == 0 && row == 0) || (exit == 1 && col == n - 1) || (exit == 2 && row == n - 1) || (exit == 3 && col == 0))
+        {
+            return false;
+        }
         //left
         if (exit == 0)
         {
-            // Neighbour indices are not range-checked; a row or column beyond the board throws.
             if (arraybox[(row - 1) * n + col].transform.childCount <= 0)
             {
                 return false;
