@@ -21,6 +21,7 @@ public class ButtonController : MonoBehaviour
     }
     public void NextLevel()
     {
+        Time.timeScale = 1;
         // At or past the last level the player goes Home instead of advancing, so levelcurrent
         // never exceeds arrlv.Count.
         if (ManagerGame.instance.levelcurrent >= ManagerGame.instance.arrlv.Count)
