@@ -485,6 +485,7 @@ private void GetFacebookGetLeaderBroadCallback(IResult result)
     		PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") + numberFriendRequest);
 
     		txtaddinvite.text = numberFriendRequest.ToString();
+    		checktickall = false;
     		numberFriendRequest = 0;
 
         	//Xoa ban nguoi vua Invite
