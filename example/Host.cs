@@ -103,7 +103,7 @@ public static class Host
     /// Presses on a board cell away from its star and snake, moves half a unit over five frames,
     /// releases.
     /// </summary>
-    public static void Drag(int row, int col, string dir)
+    static void Drag(int row, int col, string dir)
     {
         BoxController cell = Cells().FirstOrDefault(c => c.row == row && c.col == col);
         if (cell == null) return;

@@ -198,7 +198,7 @@ namespace UnityEngine
         internal static readonly List<Routine> routines = new List<Routine>();
         internal static string requested;
         internal static int frame;
-        static int nextId;
+        static int nextId, prefab;
         static List<GameObject> building;
         static GameObject pressed;
         static HashSet<(Collider2D, Collider2D)> overlaps = new HashSet<(Collider2D, Collider2D)>();
@@ -210,7 +210,6 @@ namespace UnityEngine
             if (building != null) building.Add(g);
             if (prefab == 0) live.Add(g);
         }
-        static int prefab;
 
         // Builds a prefab: objects kept out of the scene, with deserialized defaults.
         public static GameObject Prefab(Func<GameObject> build)
