@@ -119,7 +119,6 @@ public static class Scenes
         manager.handtutorial.AddComponent<HandTutorial>();
         manager.handtutorial.AddComponent<SpriteRenderer>().sprite = Sprite("hand");
         manager.panelshop = Hidden("ShopPanel", game);
-        Label("ShopTitle", manager.panelshop, "Shop");
         Tap("ExitShop", manager.panelshop, manager.ExitShop);
     }
 
@@ -194,7 +193,6 @@ public static class Scenes
         Hover("Cup", menu, () => buttons.panelcup.SetActive(true));
         Tap("Shop", menu, ManagerGame.instance.ShowShopMenu);
         Tap("ExitCup", buttons.panelcup, buttons.ExitCup);
-        Label("CupTitle", buttons.panelcup, "Rewards");
 
         GameObject sound = Obj("Sound", buttons.panelsetting);
         GameObject music = Obj("Music", buttons.panelsetting);
