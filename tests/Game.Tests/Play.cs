@@ -24,14 +24,14 @@ static class Play
         Host.Wait(3.5f);
     }
 
-    // Opens a level from the map, with progress reaching it and the tutorial done.
+    // Opens a level from the map (which opens on its page), with progress reaching it and the
+    // tutorial done.
     public static void Level(int level)
     {
         Home();
         PlayerPrefs.SetInt("lvcurent", level);
         PlayerPrefs.SetInt("starlv1", 1);
         Host.Tap("Play");
-        if (level > 30) Host.Tap("NextPage");
         Host.Tap("Level" + ((level - 1) % 30 + 1));
     }
 
