@@ -118,6 +118,13 @@ public class LevelTests
         Assert.Equal("5 1 0 .\n4 1 6 0\n0 7 8 2\n1 2 3 3", Play.Board());
         Assert.False(ObjectManager.instance._chekWinmanager);
         Assert.Empty(ObjectManager.instance.Gdir);
+
+        Play.Level(19);
+        Play.Do("drag 1 0 right");
+        // The start's road runs down off the bottom row.
+        Assert.Equal("5 0 7 8\n. 4 2 8\n8 4 4 2\n2 6 2 3", Play.Board());
+        Assert.False(ObjectManager.instance._chekWinmanager);
+        Assert.Empty(ObjectManager.instance.Gdir);
     }
 
     [Fact]
