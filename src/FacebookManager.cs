@@ -113,6 +113,15 @@ public class FacebookManager : MonoBehaviour {
                 timerate = 0;
             }
         }
+        else if (effctMoney[3].activeInHierarchy)
+        {
+            timerate += Time.deltaTime;
+            if (timerate >= 2.2f)
+            {
+                effctMoney[3].SetActive(false);
+                timerate = 0;
+            }
+        }
     }
 
 	private void OnHideUnity(bool isGameShown)
@@ -211,6 +220,10 @@ private void GetFacebookGetLeaderBroadCallback(IResult result)
             //Print
             Debug.Log(result.RawResult);
 	IDictionary<string, object> dict = result.ResultDictionary;
+	if (dict == null || !dict.ContainsKey("data"))
+	{
+		return;
+	}
 	List<object> scoreList = (List<object>)(dict["data"]);
 	foreach (object score in scoreList)
 	{
@@ -400,15 +413,15 @@ private void GetFacebookGetLeaderBroadCallback(IResult result)
     			nameFriendLoaded.Add((string)jsonFriends[i]["name"]);
     			j++;
     		}
-    		
-    		panelload.SetActive(false);
     	}
+    	panelload.SetActive(false);
     }
     IEnumerator LoadAvatarFriends(string _url, Image image)
     {
     	WWW www = new WWW(_url);
     	yield return www;
     	image.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
+    	www.Dispose();
     }
     public IEnumerable<string> ReadStudentsFromFile(List<string> lst)
     {
@@ -466,13 +479,13 @@ private void GetFacebookGetLeaderBroadCallback(IResult result)
     	{
     		Debug.Log("Challenge cancelled");
     		numberFriendRequest = 0;
-        	tempFriendsInvited.Clear();
+        	tempFriendsInvited.RemoveRange(tempFriendsInvited.Count - numberFriendPerRequest, numberFriendPerRequest);
     	}
     	else if (!String.IsNullOrEmpty(result.Error))
     	{
     		Debug.Log("Challenge error"+ result.Error);
     		numberFriendRequest = 0;
-        	tempFriendsInvited.Clear();
+        	tempFriendsInvited.RemoveRange(tempFriendsInvited.Count - numberFriendPerRequest, numberFriendPerRequest);
     	}
     	else if (!String.IsNullOrEmpty(result.RawResult))
     	{

@@ -154,7 +154,7 @@ namespace UnityEngine
     }
 
     // A real HTTP GET, so http_proxy applies; done when constructed.
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         public string text;
@@ -170,6 +170,8 @@ namespace UnityEngine
             }
         }
         public Texture2D texture { get { return new Texture2D(); } }
+        // The answer is a managed string; there is nothing else to release.
+        public void Dispose() { }
     }
 
     public class WWWForm

@@ -74,6 +74,23 @@ public class FacebookTests
         PlayerPrefs.SetString("dataToJson", saved);
         Play.Do("tap Play", "tap Home", "tap Invite");
         Assert.Empty(Listed("InvitePanel", "Name"));
+
+        Play.Home();
+        FB.friends.Clear();
+        Play.Do("tap Invite");
+        Assert.True(Shown("InvitePanel"));
+        Assert.False(Shown("Loading"));
+    }
+
+    [Fact]
+    public void ACancelledInviteKeepsTheFriendsInvitedEarlierToday()
+    {
+        Play.Home();
+        DateTime now = DateTime.Now;
+        PlayerPrefs.SetString("dataToJson", "{\"data\":[{\"name\":\"Alex\",\"dayRequest\":\"" + now.Day + "-" + now.Month + "-" + now.Year + "-" + now.Hour + "\"}]}");
+        Play.Do("tap Invite", "tap SendInvite", "tap TickAll", "tap SendInvite");
+        Assert.Equal(102, PlayerPrefs.GetInt("Money"));
+        Assert.Contains("Alex", PlayerPrefs.GetString("dataToJson"));
     }
 
     [Fact]
