@@ -43,7 +43,8 @@ public class Player : MonoBehaviour
                 //around
                 else
                 {
-                    transform.RotateAround(point.position, _dirAround, speed + 2);
+                    // speed + 2 degrees a frame at 60 frames a second.
+                    transform.RotateAround(point.position, _dirAround, (speed + 2) * 60 * Time.deltaTime);
                     // Resets rotation every frame so RotateAround moves the character along an arc
                     // without turning the sprite.
                     transform.eulerAngles = Vector3.zero;
