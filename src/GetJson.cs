@@ -37,7 +37,7 @@ public class GetJson : MonoBehaviour
 		post.AddField ("os", osType);
 		post.AddField ("version", buildDate);
 
-		_JsonData = new WWW (link);
+		_JsonData = new WWW (link, post);
       
 		yield return _JsonData;
 

@@ -16,7 +16,7 @@ public static class ControlServer
         Task.Delay(-1).Wait();
     }
 
-    // Answers GET of android/apps/control-new.php (any query) with the body, anything else with 404.
+    // Answers GET or POST of android/apps/control-new.php (any query or form) with the body, anything else with 404.
     public static TcpListener Start(int port, string body)
     {
         TcpListener listener = new TcpListener(IPAddress.Loopback, port);
@@ -38,11 +38,17 @@ public static class ControlServer
     {
         StreamReader reader = new StreamReader(stream);
         string[] request = (reader.ReadLine() ?? "").Split(' ');
-        while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+        int length = 0;
+        for (string line = reader.ReadLine(); !string.IsNullOrEmpty(line); line = reader.ReadLine())
+        {
+            if (line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)) length = int.Parse(line.Substring(15));
+        }
+        char[] form = new char[length];
+        reader.ReadBlock(form, 0, length);
         string target = request.Length > 1 ? request[1] : "";
         Uri uri = new Uri(new Uri("http://127.0.0.1/"), target);
-        bool found = request[0] == "GET" && uri.AbsolutePath == "/android/apps/control-new.php";
-        Console.WriteLine("control server: " + request[0] + " " + target + (found ? " 200" : " 404"));
+        bool found = (request[0] == "GET" || request[0] == "POST") && uri.AbsolutePath == "/android/apps/control-new.php";
+        Console.WriteLine("control server: " + request[0] + " " + target + (length > 0 ? " " + new string(form) : "") + (found ? " 200" : " 404"));
         byte[] content = Encoding.UTF8.GetBytes(found ? body : "Not found");
         byte[] head = Encoding.ASCII.GetBytes((found ? "HTTP/1.1 200 OK" : "HTTP/1.1 404 Not Found") +
             "\r\nContent-Type: application/json\r\nContent-Length: " + content.Length + "\r\nConnection: close\r\n\r\n");

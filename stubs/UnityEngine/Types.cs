@@ -153,16 +153,18 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    // A real HTTP GET, so http_proxy applies; done when constructed.
+    // A real HTTP GET, or a POST of a form's fields, so http_proxy applies; done when constructed.
     public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         public string text;
-        public WWW(string url)
+        public WWW(string url) : this(url, null) { }
+        public WWW(string url, WWWForm form)
         {
             try
             {
-                text = client.GetStringAsync(url).Result;
+                text = form == null ? client.GetStringAsync(url).Result
+                    : client.PostAsync(url, new FormUrlEncodedContent(form.fields)).Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
             }
             catch (Exception)
             {
