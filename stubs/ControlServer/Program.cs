@@ -16,7 +16,7 @@ public static class ControlServer
         Task.Delay(-1).Wait();
     }
 
-    // Answers GET or POST of android/apps/control-new.php (any query or form) with the body, anything else with 404.
+    // Answers POST of android/apps/control-new.php (any query or form) with the body, anything else with 404.
     public static TcpListener Start(int port, string body)
     {
         TcpListener listener = new TcpListener(IPAddress.Loopback, port);
@@ -47,7 +47,7 @@ public static class ControlServer
         reader.ReadBlock(form, 0, length);
         string target = request.Length > 1 ? request[1] : "";
         Uri uri = new Uri(new Uri("http://127.0.0.1/"), target);
-        bool found = (request[0] == "GET" || request[0] == "POST") && uri.AbsolutePath == "/android/apps/control-new.php";
+        bool found = request[0] == "POST" && uri.AbsolutePath == "/android/apps/control-new.php";
         Console.WriteLine("control server: " + request[0] + " " + target + (length > 0 ? " " + new string(form) : "") + (found ? " 200" : " 404"));
         byte[] content = Encoding.UTF8.GetBytes(found ? body : "Not found");
         byte[] head = Encoding.ASCII.GetBytes((found ? "HTTP/1.1 200 OK" : "HTTP/1.1 404 Not Found") +
