@@ -129,30 +129,30 @@ public class ObjectManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// lenght is the full level array length; the first lenght-3 entries are tiles (negative means
+    /// length is the full level array length; the first length-3 entries are tiles (negative means
     /// empty) and the last three are indices of tiles that carry a star.
     /// </summary>
-    public void SelectLV(int lv, int lenght)
+    public void SelectLV(int lv, int length)
     {
         // Sized one larger than the level, so the final slot stays 0.
-        arraycurent = new int[lenght + 1];
-        int[] arr_i = ManagerGame.instance.arrlv[lv - 1];
-        for (int i = 0; i < lenght; i++)
+        arraycurent = new int[length + 1];
+        int[] level = ManagerGame.instance.arrlv[lv - 1];
+        for (int i = 0; i < length; i++)
         {
-            if (i < lenght - 3)
+            if (i < length - 3)
             {
-                if (arr_i[i] >= 0)
+                if (level[i] >= 0)
                 {
-                    GameObject obt = Instantiate(ManagerGame.instance.arrayPrefabs[arr_i[i]], arraybox[i].transform.position, Quaternion.identity) as GameObject;
-                    obt.transform.SetParent(arraybox[i].transform);
-                    obt.transform.localScale = new Vector3(1, 1, 1);
+                    GameObject tile = Instantiate(ManagerGame.instance.arrayPrefabs[level[i]], arraybox[i].transform.position, Quaternion.identity);
+                    tile.transform.SetParent(arraybox[i].transform);
+                    tile.transform.localScale = new Vector3(1, 1, 1);
                     for (int j = 0; j < 3; j++)
                     {
                         // Turns on the star child when this tile index is one of the three star
                         // indices.
-                        if (i == arr_i[lenght - 3 + j])
+                        if (i == level[length - 3 + j])
                         {
-                            obt.transform.GetChild(0).gameObject.SetActive(true);
+                            tile.transform.GetChild(0).gameObject.SetActive(true);
                         }
                     }
 
@@ -169,11 +169,11 @@ public class ObjectManager : MonoBehaviour
                     }
                 }
             }
-            arraycurent[i] = arr_i[i];
+            arraycurent[i] = level[i];
 
         }
         // The untouched level array is pushed as the first state in the stack.
-        stackarraycurrent.Push(arr_i);
+        stackarraycurrent.Push(level);
         _checkStart = true;
         boxstart = GameObject.FindGameObjectWithTag("boxstart").gameObject;
     }
@@ -194,7 +194,7 @@ public class ObjectManager : MonoBehaviour
                 if (ManagerGame.instance.handtutorial.activeInHierarchy)
                     ManagerGame.instance.handtutorial.SetActive(false);
             }
-            //left
+            //up
             if (boxcurrent.GetComponent<Box>().arrroadcurrent[0])
             {
                 // Only the first open exit is followed, in the order 0,1,2,3.
@@ -221,7 +221,7 @@ public class ObjectManager : MonoBehaviour
                     _checkfail = true;
                 }
             }
-            //up
+            //down
             else if (boxcurrent.GetComponent<Box>().arrroadcurrent[2])
             {
                 if (CheckBox(boxcurrent.GetComponentInParent<BoxController>().row, boxcurrent.GetComponentInParent<BoxController>().col, 2, n))
@@ -234,7 +234,7 @@ public class ObjectManager : MonoBehaviour
                     _checkfail = true;
                 }
             }
-            //down
+            //left
             else if (boxcurrent.GetComponent<Box>().arrroadcurrent[3])
             {
                 if (CheckBox(boxcurrent.GetComponentInParent<BoxController>().row, boxcurrent.GetComponentInParent<BoxController>().col, 3, n))
@@ -261,7 +261,7 @@ public class ObjectManager : MonoBehaviour
         {
             return false;
         }
-        //left
+        //up
         if (exit == 0)
         {
             if (arraybox[(row - 1) * n + col].transform.childCount <= 0)
@@ -287,7 +287,7 @@ public class ObjectManager : MonoBehaviour
                 _check = true;
             }
         }
-        //up
+        //down
         else if (exit == 2)
         {
             if (arraybox[(row + 1) * n + col].transform.childCount <= 0)
@@ -300,7 +300,7 @@ public class ObjectManager : MonoBehaviour
                 _check = true;
             }
         }
-        //down
+        //left
         else if (exit == 3)
         {
             if (arraybox[row * n + col - 1].transform.childCount <= 0)
@@ -361,10 +361,10 @@ public class ObjectManager : MonoBehaviour
             {
                 if (arraybox[i].transform.childCount > 0)
                 {
-                    GameObject boomm = Instantiate(instance.boom, arraybox[i].transform.position, Quaternion.identity) as GameObject;
-                    boomm.transform.SetParent(instance.particle);
+                    GameObject explosion = Instantiate(instance.boom, arraybox[i].transform.position, Quaternion.identity);
+                    explosion.transform.SetParent(instance.particle);
                     Destroy(arraybox[i].transform.GetChild(0).gameObject);
-                    boomm.GetComponent<ParticleSystem>().Play();
+                    explosion.GetComponent<ParticleSystem>().Play();
                 }
             }
         }
