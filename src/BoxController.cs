@@ -14,7 +14,7 @@ public class BoxController : MonoBehaviour
     /// Runs every frame from Update, so lock state follows tutorialnumber and child changes at
     /// once.
     /// </summary>
-    void StartBox()
+    void UpdateLock()
     {
         if(transform.childCount > 0)
         {
@@ -61,7 +61,7 @@ public class BoxController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        StartBox();
+        UpdateLock();
         if (_lock)
         {
             return;
@@ -135,18 +135,18 @@ public class BoxController : MonoBehaviour
     /// Moves the tile only when the target cell is empty. Layout of arraycurent: n*n cell IDs (-1
     /// means empty), then three tracked cell indices at n*n..n*n+2, then the move count at n*n+3.
     /// </summary>
-    void CheckBox(int n, int indexcurrent, int indexlast)
+    void CheckBox(int n, int indexcurrent, int indexnext)
     {
 
         
-        if (ObjectManager.instance.arraybox[indexlast].GetComponent<BoxController>()._child == false)
+        if (ObjectManager.instance.arraybox[indexnext].GetComponent<BoxController>()._child == false)
         {
             AudioControl.Instance.aumove.Play();
-            ObjectManager.instance.arraybox[indexcurrent].transform.GetChild(0).transform.position = ObjectManager.instance.arraybox[indexlast].transform.position;
-            ObjectManager.instance.arraybox[indexcurrent].transform.GetChild(0).transform.SetParent(ObjectManager.instance.arraybox[indexlast].transform);
-            ObjectManager.instance.arraybox[indexlast].GetComponent<BoxController>()._child = true;
+            ObjectManager.instance.arraybox[indexcurrent].transform.GetChild(0).transform.position = ObjectManager.instance.arraybox[indexnext].transform.position;
+            ObjectManager.instance.arraybox[indexcurrent].transform.GetChild(0).transform.SetParent(ObjectManager.instance.arraybox[indexnext].transform);
+            ObjectManager.instance.arraybox[indexnext].GetComponent<BoxController>()._child = true;
             ObjectManager.instance.arraycurent[indexcurrent] = -1;
-            ObjectManager.instance.arraycurent[indexlast] = ObjectManager.instance.arraybox[indexlast].transform.GetChild(0).GetComponent<Box>().numberID;
+            ObjectManager.instance.arraycurent[indexnext] = ObjectManager.instance.arraybox[indexnext].transform.GetChild(0).GetComponent<Box>().numberID;
             ObjectManager.instance.numberwave++;
             ObjectManager.instance.arraycurent[n * n + 3] = ObjectManager.instance.numberwave;
             // If the moved cell is one of the tracked indices, it now points to the new cell.
@@ -154,17 +154,17 @@ public class BoxController : MonoBehaviour
             {
                 if(indexcurrent == ObjectManager.instance.arraycurent[n*n + i])
                 {
-                    ObjectManager.instance.arraycurent[n * n + i] = indexlast;
+                    ObjectManager.instance.arraycurent[n * n + i] = indexnext;
                 }                
             }
 
             // The undo stack gets its own copy, so later moves cannot change a pushed snapshot.
-            int[] b = new int[n*n + 3];
+            int[] snapshot = new int[n*n + 3];
             for(int i = 0; i < n * n + 3; i++)
             {
-                b[i] = ObjectManager.instance.arraycurent[i];
+                snapshot[i] = ObjectManager.instance.arraycurent[i];
             }
-            ObjectManager.instance.stackarraycurrent.Push(b);
+            ObjectManager.instance.stackarraycurrent.Push(snapshot);
 
             // Clearing _OnMove allows one move per press.
             this._child = false;
