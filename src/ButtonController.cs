@@ -77,9 +77,9 @@ public class ButtonController : MonoBehaviour
             ObjectManager.instance.ClearBoxManager();
             // The popped snapshot is pushed back by UndoLV, so it stays the current board
             // afterwards.
-            int[] arrst = ObjectManager.instance.stackarraycurrent.Pop();
+            int[] snapshot = ObjectManager.instance.stackarraycurrent.Pop();
           
-                UndoLV(arrst);
+                UndoLV(snapshot);
         }
     }
 
@@ -87,21 +87,21 @@ public class ButtonController : MonoBehaviour
     /// The snapshot's first Length-3 entries are cells, with -1 or less for an empty cell; the last
     /// 3 are cell indices whose child 0 is switched on.
     /// </summary>
-    public void UndoLV(int[] arrst)
+    public void UndoLV(int[] snapshot)
     {
-        for (int j = 0; j < arrst.Length; j++)
+        for (int j = 0; j < snapshot.Length; j++)
         {
-            if (j < arrst.Length - 3 && arrst[j] >= 0)
+            if (j < snapshot.Length - 3 && snapshot[j] >= 0)
                 {
-                    GameObject obj = Instantiate(ManagerGame.instance.arrayPrefabs[arrst[j]],
-                        ObjectManager.instance.arraybox[j].transform.position, Quaternion.identity) as GameObject;
+                    GameObject obj = Instantiate(ManagerGame.instance.arrayPrefabs[snapshot[j]],
+                        ObjectManager.instance.arraybox[j].transform.position, Quaternion.identity);
                     obj.transform.SetParent(ObjectManager.instance.arraybox[j].transform);
                     obj.transform.localScale = new Vector3(1, 1, 1);
                     for (int c = 0; c < 3; c++)
                     {
                         // The 3 trailing indices start at lenght*lenght, so this assumes Length ==
                         // lenght*lenght + 3, e.g. 5*5+3 = 28.
-                        if (j == arrst[ObjectManager.instance.lenght * ObjectManager.instance.lenght + c])
+                        if (j == snapshot[ObjectManager.instance.lenght * ObjectManager.instance.lenght + c])
                         {
                             obj.transform.GetChild(0).gameObject.SetActive(true);
                         }
@@ -109,14 +109,14 @@ public class ButtonController : MonoBehaviour
                 }
 
                 // Every entry, including the 3 trailing ones, is copied into arraycurent.
-                ObjectManager.instance.arraycurent[j] = arrst[j];
+                ObjectManager.instance.arraycurent[j] = snapshot[j];
         }
 
         ObjectManager.instance._checkClear = false;
         ObjectManager.instance._checkStart = true;
         ObjectManager.instance.boxstart = GameObject.FindGameObjectWithTag("boxstart").gameObject;
         ObjectManager.instance.boxcurrent = ObjectManager.instance.boxstart;
-        ObjectManager.instance.stackarraycurrent.Push(arrst);
+        ObjectManager.instance.stackarraycurrent.Push(snapshot);
     }
 
     public void Hint()
@@ -176,7 +176,7 @@ public class ButtonController : MonoBehaviour
     {
         // Interstitials show at most once per 90 seconds of timeads; the timer restarts only when
         // an ad is shown, and the next ad is requested straight away.
-        if (ManagerGame.instance.timeads >= 90f)
+        if (ManagerGame.instance.timeads >= Const.timeShowAds)
         {
             Ads.Instance.ShowInterstitialAd();
             Ads.Instance.RequestAd();

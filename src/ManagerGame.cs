@@ -48,7 +48,7 @@ public class ManagerGame : MonoBehaviour
 
     //ADS
     [Header("Ads")]
-    public float timeads = 90f;
+    public float timeads = Const.timeShowAds;
     void Awake()
     {
         // A second copy leaves instance pointing at the first one and skips loading, so the level
