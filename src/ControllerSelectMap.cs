@@ -57,8 +57,8 @@ public class ControllerSelectMap : MonoBehaviour
     {
        Money.text = PlayerPrefs.GetInt("Money").ToString();
        Money2.text = PlayerPrefs.GetInt("Money").ToString();
-        // The page count of 8 matches the eight entries of namescoll.
-        txtpape.text = (indexScreenToMove + 1) + "/" + (8);
+        // One page per entry of namescoll, eight in all.
+        txtpape.text = (indexScreenToMove + 1) + "/" + namescoll.Length;
 
         if (isChangeQickScreen)
         {
@@ -89,23 +89,23 @@ public class ControllerSelectMap : MonoBehaviour
             scolls[panelcurrent].transform.localPosition = scolls[1].transform.localPosition + new Vector3(720, 0);
         }
         namescollcurrent[panelcurrent].text = namescoll[indexScreenToMove] +"\n-------------";
-        int vic = 1136;
+        int row = 1136;
         // Scrolls the page to the row of the saved progress, with 3 levels per row and 142 units
         // per row. For example, progress 7 on page 0 gives 7/3 = 2.33, so row 2; progress 6 gives
         // exactly 2, so row 1. The 1136 start value is always overwritten.
-        float x = (float)((PlayerPrefs.GetInt("lvcurent") - (instance.indexScreenToMove * 30)));
-        float xx = (float)x /3;
-        if (xx - (int)xx > 0)
+        float levelOnPage = PlayerPrefs.GetInt("lvcurent") - (instance.indexScreenToMove * 30);
+        float rows = levelOnPage /3;
+        if (rows - (int)rows > 0)
         {
-            vic = (int)xx;
+            row = (int)rows;
         }
         else
         {
-            vic = (int)xx  -1;
+            row = (int)rows  -1;
         }
 
-        Contentone.localPosition = new Vector3(0, vic*142);
-        Contenttwo.localPosition = new Vector3(0, vic*142);
+        Contentone.localPosition = new Vector3(0, row*142);
+        Contenttwo.localPosition = new Vector3(0, row*142);
 
         isChangeQickScreen = true;
     }
@@ -132,20 +132,20 @@ public class ControllerSelectMap : MonoBehaviour
         }
 
         namescollcurrent[panelcurrent].text = namescoll[indexScreenToMove] + "\n-------------";
-        int vic = 1136;
-        float x = (float)(PlayerPrefs.GetInt("lvcurent") - instance.indexScreenToMove * 30);
-        float xx = (float)x / 3;
-        if (xx - (int)xx > 0)
+        int row = 1136;
+        float levelOnPage = PlayerPrefs.GetInt("lvcurent") - instance.indexScreenToMove * 30;
+        float rows = levelOnPage / 3;
+        if (rows - (int)rows > 0)
         {
-            vic = (int)xx;
+            row = (int)rows;
         }
         else
         {
-            vic = (int)xx - 1;
+            row = (int)rows - 1;
         }
 
-        Contentone.localPosition = new Vector3(0, vic * 142);
-        Contenttwo.localPosition = new Vector3(0, vic * 142);
+        Contentone.localPosition = new Vector3(0, row * 142);
+        Contenttwo.localPosition = new Vector3(0, row * 142);
 
         isChangeQickScreen = true;
     }
