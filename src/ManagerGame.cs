@@ -153,23 +153,23 @@ public class ManagerGame : MonoBehaviour
     void ReadFileLV(string namefile)
     {
         TextAsset textasset = Resources.Load(namefile, typeof(TextAsset)) as TextAsset;
-        string encryptten = Decrypt(textasset.text);
+        string decryptedText = Decrypt(textasset.text);
         string strfile;
-        StringReader fileread = new StringReader(encryptten);
+        StringReader fileread = new StringReader(decryptedText);
         do
         {
             strfile = fileread.ReadLine();
             if (strfile != null)
             {
                 string[] arrstrlv = strfile.Split(' ');
-                int[] arrstring = new int[arrstrlv.Length];
+                int[] level = new int[arrstrlv.Length];
                 for (int i = 0; i < arrstrlv.Length; i++)
                 {
                     // int.Parse throws on an empty token, so a double space or a trailing space on
                     // a line stops loading.
-                    arrstring[i] = int.Parse(arrstrlv[i]);
+                    level[i] = int.Parse(arrstrlv[i]);
                 }
-                arrlv.Add(arrstring);
+                arrlv.Add(level);
             }
         } while (strfile != null);
         fileread.Close();
@@ -181,27 +181,27 @@ public class ManagerGame : MonoBehaviour
     void ReadFileHint(string namefile)
     {
         TextAsset textasset = Resources.Load(namefile, typeof(TextAsset)) as TextAsset;
-        string rencryptten = Decrypt(textasset.text);
+        string decryptedText = Decrypt(textasset.text);
         string strfile;
-        StringReader fileread = new StringReader(rencryptten);
+        StringReader fileread = new StringReader(decryptedText);
         do
         {
             strfile = fileread.ReadLine();
             if (strfile != null)
             {
                 string[] arrstrlv = strfile.Split(' ');
-                int[] arrstring = new int[arrstrlv.Length];
-                int[] arrstring1 = new int[arrstrlv.Length];
+                int[] points = new int[arrstrlv.Length];
+                int[] types = new int[arrstrlv.Length];
 
                 for (int i = 0; i < arrstrlv.Length; i++)
                 {
-                    string[] arrstrlvkq = arrstrlv[i].Split('+');
-                    arrstring[i] = int.Parse(arrstrlvkq[0]);
+                    string[] pair = arrstrlv[i].Split('+');
+                    points[i] = int.Parse(pair[0]);
                     // A token without '+' has no second part, so indexing [1] throws.
-                    arrstring1[i] = int.Parse(arrstrlvkq[1]);
+                    types[i] = int.Parse(pair[1]);
                 }
-                arrhintpoint.Add(arrstring);
-                arrhinttype.Add(arrstring1);
+                arrhintpoint.Add(points);
+                arrhinttype.Add(types);
             }
         } while (strfile != null);
         fileread.Close();
