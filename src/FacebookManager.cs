@@ -36,7 +36,7 @@ public class FacebookManager : MonoBehaviour {
 	private List<string> kq;
 	private bool isSerachName = false;
 	public Text txtaddinvite;
-	float timerate = 0f;
+	float timeEffect = 0f;
 	public GameObject panelload;
 	private int tempRank = 0;
 
@@ -48,10 +48,10 @@ public class FacebookManager : MonoBehaviour {
 	private Vector3 tranformInvite;
 
 	public List<string> nameFriendLoaded;
-	int j = 0;
+	int numberFriendsShown = 0;
 
 	InnerFriendInvited[] friendsInvitedToday;
-	string [] _temp;
+	string [] dayParts;
 	public Toggle tickAll;
     bool checktickall = true;
 
@@ -88,38 +88,38 @@ public class FacebookManager : MonoBehaviour {
         }
         if (effctMoney[0].activeInHierarchy)
         {
-            timerate += Time.deltaTime;
-            if (timerate >= 2.2f)
+            timeEffect += Time.deltaTime;
+            if (timeEffect >= 2.2f)
             {
                 effctMoney[0].SetActive(false);
-                timerate = 0;
+                timeEffect = 0;
             }
         }
         else if (effctMoney[1].activeInHierarchy)
         {
-            timerate += Time.deltaTime;
-            if (timerate >= 2.2f)
+            timeEffect += Time.deltaTime;
+            if (timeEffect >= 2.2f)
             {
                 effctMoney[1].SetActive(false);
-                timerate = 0;
+                timeEffect = 0;
             }
         }
         else if (effctMoney[2].activeInHierarchy)
         {
-            timerate += Time.deltaTime;
-            if (timerate >= 2.2f)
+            timeEffect += Time.deltaTime;
+            if (timeEffect >= 2.2f)
             {
                 effctMoney[2].SetActive(false);
-                timerate = 0;
+                timeEffect = 0;
             }
         }
         else if (effctMoney[3].activeInHierarchy)
         {
-            timerate += Time.deltaTime;
-            if (timerate >= 2.2f)
+            timeEffect += Time.deltaTime;
+            if (timeEffect >= 2.2f)
             {
                 effctMoney[3].SetActive(false);
-                timerate = 0;
+                timeEffect = 0;
             }
         }
     }
@@ -213,7 +213,7 @@ private void PictureCallback(IGraphResult result)
 	}
 }
 
-private void GetFacebookGetLeaderBroadCallback(IResult result)
+private void GetLeaderBoardCallback(IResult result)
 {
 	int numberRank = 0;
 
@@ -235,7 +235,7 @@ private void GetFacebookGetLeaderBroadCallback(IResult result)
 
         	numberRank++;
 
-        	GameObject myFriend = Instantiate(Friend, content) as GameObject;
+        	GameObject myFriend = Instantiate(Friend, content);
 
         	myFriend.transform.Find("Name").GetComponent<Text>().text = userName;
         	myFriend.transform.Find("Score").GetComponent<Text>().text = userScore.ToString();
@@ -280,7 +280,7 @@ private void GetFacebookGetLeaderBroadCallback(IResult result)
 
 	private void SetScoreCallback(IResult result)
 	{
-		FB.API("/app/scores?fields=score,user.limit(10)", HttpMethod.GET, GetFacebookGetLeaderBroadCallback,null);
+		FB.API("/app/scores?fields=score,user.limit(10)", HttpMethod.GET, GetLeaderBoardCallback,null);
 	}
 
     public void BtnCloseLeaderBoard()
@@ -343,7 +343,7 @@ private void GetFacebookGetLeaderBroadCallback(IResult result)
     {
         if (result.Error == null && result.Cancelled==false)
         {
-            PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") + 50);
+            PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") + Const._moneysharefb);
             _EffectMoney(2);
             string _timeShare = DateTime.Now.ToString();
             PlayerPrefs.SetString("timeShare", _timeShare);
@@ -395,23 +395,23 @@ private void GetFacebookGetLeaderBroadCallback(IResult result)
 
     void LoadFriends()
     {
-    	Debug.Log(j);
+    	Debug.Log(numberFriendsShown);
 		content_INVITE.transform.position = new Vector3(content_INVITE.transform.position.x, 0f, content_INVITE.transform.position.z);
     	JSONNode jsonFriends = JsonListFriends["data"];
 
     	for (int i = 0; i < jsonFriends.Count; i++)
     	{
-    		if (!tempFriendsInvited.Contains((string)jsonFriends[i]["name"])
-    			&& !nameFriendLoaded.Contains((string)jsonFriends[i]["name"]) && j < 20)
+    		if (!tempFriendsInvited.Contains(jsonFriends[i]["name"])
+    			&& !nameFriendLoaded.Contains(jsonFriends[i]["name"]) && numberFriendsShown < 20)
     		{
-    			GameObject myFriends = Instantiate(Friend_INVITE, content_INVITE) as GameObject;
+    			GameObject myFriends = Instantiate(Friend_INVITE, content_INVITE);
     			
-    			myFriends.transform.Find("Name").GetComponent<Text>().text = (string)jsonFriends[i]["name"];
-    			myFriends.transform.Find("Id").GetComponent<Text>().text = (string)jsonFriends[i]["id"];
-    			StartCoroutine(LoadAvatarFriends((string)jsonFriends[i]["picture"]["data"]["url"], myFriends.transform.Find("Avatar").GetComponent<Image>()));
+    			myFriends.transform.Find("Name").GetComponent<Text>().text = jsonFriends[i]["name"];
+    			myFriends.transform.Find("Id").GetComponent<Text>().text = jsonFriends[i]["id"];
+    			StartCoroutine(LoadAvatarFriends(jsonFriends[i]["picture"]["data"]["url"], myFriends.transform.Find("Avatar").GetComponent<Image>()));
     			friendsReference.Add(myFriends);
-    			nameFriendLoaded.Add((string)jsonFriends[i]["name"]);
-    			j++;
+    			nameFriendLoaded.Add(jsonFriends[i]["name"]);
+    			numberFriendsShown++;
     		}
     	}
     	panelload.SetActive(false);
@@ -423,12 +423,11 @@ private void GetFacebookGetLeaderBroadCallback(IResult result)
     	image.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
     	www.Dispose();
     }
-    public IEnumerable<string> ReadStudentsFromFile(List<string> lst)
+    public IEnumerable<string> EnumerateFriends(List<string> lst)
     {
     	foreach (var line in lst)
     	{
-    		string element = line;
-    		yield return element;
+    		yield return line;
     	}
     }
 
@@ -468,7 +467,7 @@ private void GetFacebookGetLeaderBroadCallback(IResult result)
 
     	_friendsInvited = new InnerFriendInvited[tempFriendsInvited.Count];
 
-    	IEnumerable<string> friendInvited = ReadStudentsFromFile(selectedFriends);
+    	IEnumerable<string> friendInvited = EnumerateFriends(selectedFriends);
     	FB.AppRequest("Game Snake vs Block", friendInvited, null, null, null, GetJson.Instance.jsonItem.updateStatus.url_store, "Game Snake vs Block !!!", SendInviteCallBack);
     }
 
@@ -492,7 +491,7 @@ private void GetFacebookGetLeaderBroadCallback(IResult result)
     		Debug.Log(result.RawResult);
     		Debug.Log("Invite success: " + numberFriendRequest);
 
-    		j = 20 - numberFriendRequest;
+    		numberFriendsShown = 20 - numberFriendRequest;
     		InviteFriendPanel.SetActive(false);
 			tickAll.isOn = false;
     		PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") + numberFriendRequest);
@@ -576,12 +575,12 @@ private void GetFacebookGetLeaderBroadCallback(IResult result)
     	if(CheckDayRequest(friendsInvitedToday[0].dayRequest) == true )
     	{
     		Debug.Log("Reset Data Invite");
-    		InnerFriendInvited [] ToTruncY = new InnerFriendInvited[1];
-	    	ToTruncY[0] = new InnerFriendInvited();
-	    	ToTruncY[0].name = "a";
-	    	ToTruncY[0].dayRequest = "1-1-2001-1";
-	    	string tTruncYData = JsonHelper.ToJson<InnerFriendInvited>(ToTruncY, true);
-    		SaveData(tTruncYData);
+    		InnerFriendInvited [] resetFriends = new InnerFriendInvited[1];
+	    	resetFriends[0] = new InnerFriendInvited();
+	    	resetFriends[0].name = "a";
+	    	resetFriends[0].dayRequest = "1-1-2001-1";
+	    	string resetData = JsonHelper.ToJson<InnerFriendInvited>(resetFriends, true);
+    		SaveData(resetData);
     	}
     }
 
@@ -589,22 +588,22 @@ private void GetFacebookGetLeaderBroadCallback(IResult result)
     {
     	for (int i = 0; i < _day.Length; i++)
     	{
-    		_temp = _day.Split('-');
+    		dayParts = _day.Split('-');
     	}
-    	if(int.Parse(_temp[2]) == DateTime.Now.Year)
+    	if(int.Parse(dayParts[2]) == DateTime.Now.Year)
     	{
-    		if(int.Parse(_temp[1]) < DateTime.Now.Month)
+    		if(int.Parse(dayParts[1]) < DateTime.Now.Month)
     		{
     			return true;
     		}
-    		else if (int.Parse(_temp[1]) == DateTime.Now.Month)
+    		else if (int.Parse(dayParts[1]) == DateTime.Now.Month)
     		{
-    			if(int.Parse(_temp[0]) < DateTime.Now.Day)
+    			if(int.Parse(dayParts[0]) < DateTime.Now.Day)
     			{
     				return true;
-    			} else if (int.Parse(_temp[0]) == DateTime.Now.Day)
+    			} else if (int.Parse(dayParts[0]) == DateTime.Now.Day)
     			{
-    				if(int.Parse(_temp[3]) + 8 < DateTime.Now.Hour)
+    				if(int.Parse(dayParts[3]) + 8 < DateTime.Now.Hour)
     				{
     					return true;
     				}
@@ -614,7 +613,7 @@ private void GetFacebookGetLeaderBroadCallback(IResult result)
     		}
     	} else
     	{
-    		if (int.Parse(_temp[2]) < DateTime.Now.Year)
+    		if (int.Parse(dayParts[2]) < DateTime.Now.Year)
     		{
     			return true;
     		}
@@ -685,7 +684,7 @@ private void GetFacebookGetLeaderBroadCallback(IResult result)
     		else
     		{
     			PlayerPrefs.SetString("isFan", "true");
-    			PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") + 100);
+    			PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") + Const._moneylikefb);
                 _EffectMoney(3);
             }
         }
@@ -700,7 +699,7 @@ private void GetFacebookGetLeaderBroadCallback(IResult result)
 
 
 
-    IEnumerator GetDateFBLikeFanPage()
+    IEnumerator CheckFBLikeFanPage()
     {
     	yield return new WaitForSeconds(1);
     	if (PlayerPrefs.GetString("isFan") == "false" || PlayerPrefs.HasKey("isFan") == false)
@@ -718,7 +717,7 @@ private void GetFacebookGetLeaderBroadCallback(IResult result)
 
     	if (isLikeFanPage == true && hasFocus == true)
     	{
-    		StartCoroutine(GetDateFBLikeFanPage());
+    		StartCoroutine(CheckFBLikeFanPage());
     		isLikeFanPage = false;
     	}
     }
