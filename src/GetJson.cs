@@ -47,70 +47,70 @@ public class GetJson : MonoBehaviour
 
 	private void ParseJson ()
 	{
-		JSONNode jSon = JSON.Parse (JsonData.text);
+		JSONNode json = JSON.Parse (JsonData.text);
 
-		if (jSon != null) {
-			JSONNode update = jSon ["update"];
+		if (json != null) {
+			JSONNode update = json ["update"];
 			// UPDATE STATUS
 			jsonItem.updateStatus.status = update ["status"].AsInt;
 			jsonItem.updateStatus.offset_show = update ["offset_show"].AsInt;
 
-			jsonItem.updateStatus.title = (string)update ["title"];
-			jsonItem.updateStatus.description = (string)update ["description"];
-			jsonItem.updateStatus.url_store = (string)update ["url_store"];
-			jsonItem.updateStatus.url_store_ios = (string)update ["url_store_ios"];
+			jsonItem.updateStatus.title = update ["title"];
+			jsonItem.updateStatus.description = update ["description"];
+			jsonItem.updateStatus.url_store = update ["url_store"];
+			jsonItem.updateStatus.url_store_ios = update ["url_store_ios"];
 
 			jsonItem.updateStatus.version = update ["version"].AsInt;
 
 			//Key STATUS
-			JSONNode key = jSon ["key"];
+			JSONNode key = json ["key"];
 
-			jsonItem.keyStatus.ADMOB_idApp = (string)key ["admob"] ["appid"];
-			jsonItem.keyStatus.ADMOB_idBanner = (string)key ["admob"] ["banner"];
-			jsonItem.keyStatus.ADMOB_idPopup = (string)key ["admob"] ["popup"];
+			jsonItem.keyStatus.ADMOB_idApp = key ["admob"] ["appid"];
+			jsonItem.keyStatus.ADMOB_idBanner = key ["admob"] ["banner"];
+			jsonItem.keyStatus.ADMOB_idPopup = key ["admob"] ["popup"];
 
-			jsonItem.keyStatus.FACEBOOK_idBanner = (string)key ["facebook"] ["banner"];
-			jsonItem.keyStatus.FACEBOOK_idPopup = (string)key ["facebook"] ["popup"];
-			jsonItem.keyStatus.FACEBOOK_idThumbai = (string)key ["facebook"] ["thumbai"];
+			jsonItem.keyStatus.FACEBOOK_idBanner = key ["facebook"] ["banner"];
+			jsonItem.keyStatus.FACEBOOK_idPopup = key ["facebook"] ["popup"];
+			jsonItem.keyStatus.FACEBOOK_idThumbai = key ["facebook"] ["thumbai"];
 
 			// CONFIG AD
-			JSONNode configAds = jSon ["config_ads"];
+			JSONNode configAds = json ["config_ads"];
 
 			jsonItem.configAds.time_start_show_popup = configAds ["time_start_show_popup"].AsInt;
 			jsonItem.configAds.offset_time_show_popup = configAds ["offset_time_show_popup"].AsInt;
-			jsonItem.configAds.ads_network = (string)configAds ["ads_network"];
+			jsonItem.configAds.ads_network = configAds ["ads_network"];
 			jsonItem.configAds.start_popup_first = configAds ["start_popup_first"].AsInt;
 		
 			// ADS NETWORK
-			JSONNode adsNewNetwork = jSon ["ads_network_new"];
+			JSONNode adsNewNetwork = json ["ads_network_new"];
 
-			jsonItem.adsNewNetwork.banner = (string)adsNewNetwork ["banner"];
-			jsonItem.adsNewNetwork.popup = (string)adsNewNetwork ["popup"];
-			jsonItem.adsNewNetwork.thumbnail = (string)adsNewNetwork ["thumbai"];
+			jsonItem.adsNewNetwork.banner = adsNewNetwork ["banner"];
+			jsonItem.adsNewNetwork.popup = adsNewNetwork ["popup"];
+			jsonItem.adsNewNetwork.thumbnail = adsNewNetwork ["thumbai"];
 
 			//THUMNAIL
 
-			JSONNode thumbConfig = jSon ["thumnail_config"];
+			JSONNode thumbConfig = json ["thumnail_config"];
 
 			jsonItem.thumbnail_config.random_show_popup_hdv = thumbConfig ["random_show_popup_hdv"].AsInt;
 			jsonItem.thumbnail_config.random_show_thumbai_hdv = thumbConfig ["random_show_thumbai_hdv"].AsInt;
 
 			//MORE GAME
 
-			JSONNode moreApps = jSon ["more_apps"];
+			JSONNode moreApps = json ["more_apps"];
 
 			jsonItem.moreApps = new More_apps[moreApps.Count];
 	
 		for (int i = 0; i < jsonItem.moreApps.Length; i++) {
-				jsonItem.moreApps [i].title = (string)moreApps [i] ["title"];
-				jsonItem.moreApps [i].description = (string)moreApps [i] ["description"];
-				jsonItem.moreApps [i].packageName = (string)moreApps [i] ["packagename"];
-				jsonItem.moreApps [i].icon = (string)moreApps [i] ["icon"];
-				jsonItem.moreApps [i].url_store = (string)moreApps [i] ["url_store"];
+				jsonItem.moreApps [i].title = moreApps [i] ["title"];
+				jsonItem.moreApps [i].description = moreApps [i] ["description"];
+				jsonItem.moreApps [i].packageName = moreApps [i] ["packagename"];
+				jsonItem.moreApps [i].icon = moreApps [i] ["icon"];
+				jsonItem.moreApps [i].url_store = moreApps [i] ["url_store"];
 
-				jsonItem.moreApps [i].banner = (string)moreApps [i] ["banner"];
-				jsonItem.moreApps [i].thumbnail = (string)moreApps [i] ["thumbai"];
-				jsonItem.moreApps [i].popup = (string)moreApps [i] ["popup"];
+				jsonItem.moreApps [i].banner = moreApps [i] ["banner"];
+				jsonItem.moreApps [i].thumbnail = moreApps [i] ["thumbai"];
+				jsonItem.moreApps [i].popup = moreApps [i] ["popup"];
 			}
 		}
 	}
