@@ -10,7 +10,7 @@ public static class Scenes
 {
     public const string fanPage = "100200300";
     // Board corners: cell (row, col) sits at (col, -row) from them; no cell at the world origin,
-    // where Player.tfstar starts.
+    // where Player.posstar starts.
     static readonly Vector3 corner4 = new Vector3(-1.5f, 0.5f), corner5 = new Vector3(-2, 1);
     static readonly int[][] roads = { new[] { 1, 3 }, new[] { 0, 2 }, new[] { 3, 2 }, new[] { 3, 0 }, new[] { 1, 0 }, new[] { 1, 2 }, new[] { 1 }, new[] { 3 }, new int[0] };
 

@@ -15,7 +15,7 @@ public class Player : MonoBehaviour
     //Around
     public Transform point;
     private Vector3 _dirAround;
-    private Vector3 tfstar;
+    private Vector3 posstar;
     public bool aroundgiun;
     private bool checkrun;
     public int index = 1;
@@ -81,7 +81,7 @@ public class Player : MonoBehaviour
         {
             // Skips a second trigger from the star already collected at the same spot before
             // Destroy has taken effect.
-            if (col.transform.position == tfstar)
+            if (col.transform.position == posstar)
                 return;
             AudioControl.Instance.aucollstar.Play();
             ObjectManager.instance.numberstar += 1;
@@ -91,7 +91,7 @@ public class Player : MonoBehaviour
                 ObjectManager.instance.numberstarplrf = ObjectManager.instance.numberstar;
             }
             Destroy(col.gameObject);
-            tfstar = col.transform.position;
+            posstar = col.transform.position;
 
         }
         if (col.gameObject.tag == "win")
